@@ -433,7 +433,7 @@ namespace App2
         {
             for (var i = 0; i < pages.Length; i++)
             {
-                if (pages[i].IsVisible)
+                if (pages[i].HeightRequest != 0)
                     return i;
             }
             return -1;

@@ -72,7 +72,7 @@ namespace App2
             this.defaultPage = page;
             this.selectDate = date;
             this.selectLuckNumber = lucknumber;
-            Log.Warning("test", dates.ToString());
+            Log.Warning("test", dates?.ToString());
         }
 
         public void setupPage() {
@@ -377,18 +377,13 @@ namespace App2
         }
 
         #region Check Lotto By luck_number 
-        void Show_Check_Menu_Content(object sender, EventArgs e) {
-            this.layout_button_show_check_menu.IsVisible = false;
-            this.content_menu_check.IsVisible = true;
-        }
-
         void Entry_Luck_Number_Check_TextChange(object sender, EventArgs e)
         {
             // showCheckMenu is true while InitAsyncLottoPage is setting the entry text, so that
             // text change does not trigger a check before the draw data is loaded.
             if (this.showCheckMenu == true) return;
             string actuleLuckNumber = (sender as Entry).Text;
-            int[] result = CheckLotto(actuleLuckNumber);
+            List<int> result = CheckLotto(actuleLuckNumber);
             ShowCheckLottoResult(result, actuleLuckNumber);
         }
 
@@ -476,47 +471,6 @@ namespace App2
             });
         }
 
-        /// <summary>
-        /// Returns {prize code, index into the amount text table in ShowCheckLottoResult, -1}. The
-        /// code stays PRIZE_ERROR when nothing matches. The checks run in order and the first match
-        /// wins, so a number matching both first-3 and last-3 reports PRIZE_FIRST3 only.
-        /// </summary>
-        int[] CheckLotto(string luckNumber) {
-            int[] result = new int[]{PRIZE_ERROR, -1, -1};
-            // Short input is zero-padded to six digits, e.g. "123" becomes "000123". Longer input
-            // is left as is, so it can never equal prize_1.
-            luckNumber = luckNumber.PadLeft(6, '0');
-            if (this.lottoModel.prize_1.Equals(luckNumber)) {
-                result[0] = PRIZE_1;
-                result[1] = 9;
-            } else if (this.lottoModel.prize_first3.Contains(luckNumber.Substring(0, 3))) {
-                result[0] = PRIZE_FIRST3;
-                result[1] = 6;
-            } else if (this.lottoModel.prize_last3.Contains(luckNumber.Substring(3))) {
-                result[0] = LOTTO_LAST3;
-                result[1] = 6;
-            } else if (this.lottoModel.prize_last2.Equals(luckNumber.Substring(4))) {
-                result[0] = PRIZE_LAST2;
-                result[1] = 4;
-            } else if (this.lottoModel.prize1_close.Contains(luckNumber)) {
-                result[0] = PRIZE1_CLOSE;
-                result[1] = 7;
-            } else if (this.lottoModel.prize_2.Contains(luckNumber.Substring(3))) {
-                result[0] = PRIZE_2;
-                result[1] = 5;
-            } else if (this.lottoModel.prize_3.Contains(luckNumber.Substring(3))) {
-                result[0] = PRIZE_3;
-                result[1] = 5;
-            } else if (this.lottoModel.prize_4.Contains(luckNumber.Substring(3))) {
-                result[0] = PRIZE_4;
-                result[1] = 20;
-            } else if (this.lottoModel.prize_5.Contains(luckNumber.Substring(3))) {
-                result[0] = PRIZE_5;
-                result[1] = 20;
-            }
-
-            return result;
-        }
         #endregion Check Lotto By luck_number
         #endregion
     }
