@@ -2,6 +2,8 @@ using Android.Views.InputMethods;
 using App2.Droid.Helpers;
 using App2.Helpers;
 
+[assembly: Xamarin.Forms.Dependency(typeof(KeyboardHelpers))]
+
 namespace App2.Droid.Helpers
 {
     public class KeyboardHelpers : IKeyboardHelper

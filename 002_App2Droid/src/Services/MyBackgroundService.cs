@@ -48,6 +48,7 @@ namespace App2.Droid.Services
 
         private void Init()
         {
+            Push.PushNotificationReceived += Push_PushNotificationReceived;
         }
 
         //show a notification from the extras the service was started with

@@ -4,6 +4,8 @@ using Android.Views.InputMethods;
 using App2.Services;
 using ZXing.Mobile;
 
+[assembly: Xamarin.Forms.Dependency(typeof(App2.Droid.Services.QrScanningService))]
+
 namespace App2.Droid.Services
 {
     public class QrScanningService : IQrScanningService
