@@ -44,6 +44,9 @@ namespace PhoneStandIn
         public Phone()
         {
             current = this;
+            ShareImplementation.Sheet = null;
+            while (PopupNavigation.Instance.PopupStack.Count > 0) PopupNavigation.Instance.PopAsync();
+            NotificationManager.Instance.Shown.Clear();
             looper.Crashed += e =>
             {
                 Console.Error.WriteLine("E/AndroidRuntime: " + e);
