@@ -76,7 +76,6 @@ namespace App2.Droid.Services
                 img = (string)obj["img"];
                 url = (string)obj["url"];
                 token = Firebase.Iid.FirebaseInstanceId.Instance.Token;
-                url = url + "?token=" + token;
             }
             catch (Exception ex)
             {
