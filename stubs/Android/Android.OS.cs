@@ -64,16 +64,6 @@ namespace Android.OS
 
         public override void Post(SendOrPostCallback d, object state) => Post(() => d(state));
 
-        public override void Send(SendOrPostCallback d, object state)
-        {
-            if (Thread.CurrentThread == Thread) { d(state); return; }
-            using (var done = new ManualResetEventSlim())
-            {
-                Post(() => { try { d(state); } finally { done.Set(); } });
-                done.Wait();
-            }
-        }
-
         public override void OperationStarted() => Interlocked.Increment(ref operations);
 
         public override void OperationCompleted() => Interlocked.Decrement(ref operations);

@@ -98,7 +98,6 @@ namespace Android.Widget
         {
         }
 
-        public string Text { get; set; }
         public float LetterSpacing { get; set; }
         public bool IncludeFontPadding { get; private set; } = true;
 

@@ -201,10 +201,6 @@ namespace Xamarin.Forms.Platform.Android
 
     public interface IVisualElementRenderer : IRegisterable
     {
-        VisualElement Element { get; }
-
-        AView View { get; }
-
         void SetElement(VisualElement element);
     }
 
@@ -215,10 +211,6 @@ namespace Xamarin.Forms.Platform.Android
         }
 
         public TElement Element { get; private set; }
-
-        VisualElement IVisualElementRenderer.Element => Element;
-
-        public AView View => this;
 
         public global::Android.Views.ViewGroup ViewGroup => this;
 
@@ -241,6 +233,9 @@ namespace Xamarin.Forms.Platform.Android
         }
     }
 
+    /// <summary>
+    /// A renderer with a native control, which it makes when it first gets an element.
+    /// </summary>
     public class ViewRenderer<TView, TNativeView> : VisualElementRenderer<TView> where TView : View where TNativeView : AView
     {
         public ViewRenderer(Context context) : base(context)
@@ -249,20 +244,17 @@ namespace Xamarin.Forms.Platform.Android
 
         public TNativeView Control { get; private set; }
 
-        protected void SetNativeControl(TNativeView control) => Control = control;
+        protected override void OnElementChanged(ElementChangedEventArgs<TView> e)
+        {
+            base.OnElementChanged(e);
+            if (Control == null) Control = (TNativeView)Activator.CreateInstance(typeof(TNativeView), Context);
+        }
     }
 
     public class EntryRenderer : ViewRenderer<Entry, EditText>
     {
         public EntryRenderer(Context context) : base(context)
         {
-        }
-
-        protected override void OnElementChanged(ElementChangedEventArgs<Entry> e)
-        {
-            base.OnElementChanged(e);
-            if (Control == null) SetNativeControl(new EditText(Context));
-            Control.Text = e.NewElement?.Text;
         }
     }
 
@@ -271,25 +263,12 @@ namespace Xamarin.Forms.Platform.Android
         public LabelRenderer(Context context) : base(context)
         {
         }
-
-        protected override void OnElementChanged(ElementChangedEventArgs<Label> e)
-        {
-            base.OnElementChanged(e);
-            if (Control == null) SetNativeControl(new TextView(Context));
-            Control.Text = e.NewElement?.Text;
-        }
     }
 
     public class PickerRenderer : ViewRenderer<Picker, EditText>
     {
         public PickerRenderer(Context context) : base(context)
         {
-        }
-
-        protected override void OnElementChanged(ElementChangedEventArgs<Picker> e)
-        {
-            base.OnElementChanged(e);
-            if (Control == null) SetNativeControl(new EditText(Context));
         }
     }
 
