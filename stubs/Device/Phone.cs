@@ -81,7 +81,7 @@ namespace PhoneStandIn
             switch (words[0])
             {
                 case "tap": command = Tap(arg); break;
-                case "type": command = Type(arg.Split(' ', 2)[0], arg.Contains(' ') ? arg.Split(' ', 2)[1] : ""); break;
+                case "type": command = Type(arg.Split(' ', 2)); break;
                 case "enter": command = Enter(Find<Entry>(arg)); break;
                 case "scroll": command = Scroll(Find<ScrollView>(arg)); break;
                 case "back": command = Back; break;
@@ -280,9 +280,11 @@ namespace PhoneStandIn
             throw new ArgumentException($"Nothing to tap at '{what}'.");
         }
 
-        Action Type(string what, string text)
+        // "X TEXT": entry X and the text typed into it.
+        Action Type(string[] args)
         {
-            var entry = Find<Entry>(what);
+            var entry = Find<Entry>(args[0]);
+            string text = args.Length > 1 ? args[1] : "";
             return () =>
             {
                 entry.Focus();
