@@ -7,6 +7,8 @@ using App2.Helpers;
 using System.Threading.Tasks;
 using Plugin.Share;
 using Plugin.Share.Abstractions;
+using Rg.Plugins.Popup.Extensions;
+using App2.Popup;
 
 namespace App2
 {
@@ -234,6 +236,8 @@ namespace App2
                 label_result_noti.TextColor = Color.FromHex("#f42448");
                 label_result_noti.Text = "เสียใจด้วย";
                 layout_result_desc.Children.Add(new Label() { Text = "คุณไม่ถูกรางวัล", StyleClass = new string[] { "label-reward-name" } });
+                Navigation.PushPopupAsync(new ShowRewardPopup());
+                MessagingCenter.Send<string>("คุณไม่ถูกรางวัล", ShowRewardPopup.CALL);
                 return;
             }
 
@@ -306,6 +310,9 @@ namespace App2
                     layout_result_desc.Children.Add(new Label() { Text = luckDesc, StyleClass = new string[] { "label-reward-money" } });
                 }
             }
+
+            Navigation.PushPopupAsync(new ShowRewardPopup());
+            MessagingCenter.Send<string>(notiLottoCheck.Equals("") ? label_result_noti.Text : notiLottoCheck, ShowRewardPopup.CALL);
         }
 
         /* -- START NEWS PAGE -- */

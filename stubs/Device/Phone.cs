@@ -143,13 +143,14 @@ namespace PhoneStandIn
 
         /// <summary>
         /// When another page has become current: Disappearing for the old one, the platform's
-        /// setup of the new one's elements, then Appearing. New elements of the shown page are set
-        /// up too. Returns whether the page changed.
+        /// setup of the new one's elements, then Appearing. New elements of the top page or popup
+        /// are set up too; a popup leaves the page under it shown. Returns whether the page changed.
         /// </summary>
         bool ShowCurrentPage()
         {
-            var page = CurrentPage();
-            if (page != null) Enable(page);
+            var top = CurrentPage();
+            if (top != null) Enable(top);
+            var page = activity == null ? null : Leaf(Application.Current?.MainPage);
             if (page == shown) return false;
             var old = shown;
             shown = page;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 
 namespace Rg.Plugins.Popup
@@ -81,9 +82,13 @@ namespace Rg.Plugins.Popup.Services
 namespace Rg.Plugins.Popup.Extensions
 {
     /// <summary>
-    /// The package's INavigation extensions; the app imports the namespace and calls none of them.
+    /// The package's INavigation extensions: a page's navigation shows a popup on PopupNavigation.
     /// </summary>
     public static class NavigationExtension
     {
+        public static Task PushPopupAsync(this INavigation sender, PopupPage page, bool animate = true)
+        {
+            return PopupNavigation.Instance.PushAsync(page, animate);
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using App2.Popup;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
@@ -11,6 +12,7 @@ namespace App2.Tests
         {
             phone.Run("type entry_luck_number_p_lotto " + number);
             var screen = phone.Run(how == "enter" ? "enter entry_luck_number_p_lotto" : how);
+            phone.Run("tap ปิด");
             phone.Run("tap ปิด");
             phone.Run("tap ตรวจสลากของคุณ");
             return screen;
@@ -65,6 +67,7 @@ namespace App2.Tests
             phone.Run("tap ผลรางวัลทั้งหมด");
             phone.Run("type entry_luck_number_p_lotto " + Draws[0].prize_1);
             phone.Run("tap ตรวจรางวัล");
+            phone.Run("tap ปิด");
             Assert.Contains($"== share ตรวจหวย: เลข {Draws[0].prize_1} / คุณถูกรางวัลที่ 1 / ได้เงินรางวัล 6,000,000 บาท https://play.google.com/store/apps/details?id=APP_PACKAGE_ID",
                 phone.Run("tap แชร์"));
             Assert.DoesNotContain("== share", phone.Run("back"));
@@ -78,6 +81,7 @@ namespace App2.Tests
             var screen = phone.Run("scan 63-07-01-" + Draws[1].prize_1);
             Assert.Contains("label_date_p_lotto Label: " + Date(Draws[1]), screen);
             Assert.Contains("label_number_check Label: " + Draws[1].prize_1 + "\nlabel_result_noti Label: ขอแสดงความยินดีด้วย\nLabel: คุณถูกรางวัลที่ 1\n", screen);
+            Assert.Contains("== popup ShowRewardPopup\nshow_reward_label Label: ขอแสดงความยินดีด้วย\n", screen);
         }
 
         [Fact]
@@ -95,22 +99,27 @@ namespace App2.Tests
         }
 
         [Fact]
-        public void TheRewardPopupColoursItsMessageAndClosesWithBack()
+        public void ACheckOpensTheRewardPopupColouredByItsResultAndItsCloseSendsBack()
         {
             Launch();
-            var popup = new ShowRewardPopup();
-            PopupNavigation.Instance.PushAsync(popup);
-            var frame = popup.FindByName<Frame>("show_reward_frame");
-            foreach (var (message, colour) in new[] { ("ผิดพลาด", Color.Red), ("คุณไม่ถูกรางวัล", Color.Plum), ("คุณถูกรางวัลที่ 1", Color.PaleGreen) })
-            {
-                MessagingCenter.Send(message, ShowRewardPopup.CALL);
-                Assert.Equal(colour, frame.BackgroundColor);
-                Assert.Contains("== popup ShowRewardPopup\nshow_reward_label Label: " + message, phone.Screen());
-            }
+            phone.Run("tap ผลรางวัลทั้งหมด");
             string back = null;
             MessagingCenter.Subscribe<string>(this, ShowRewardPopup.BACK, value => back = value);
-            Assert.DoesNotContain("== popup", phone.Run("tap ปิด"));
-            Assert.Equal("close", back);
+            foreach (var (number, message, colour) in new[] {
+                ("12345", "ผิดพลาด", Color.Red),
+                ("000001", "คุณไม่ถูกรางวัล", Color.Plum),
+                ("000" + Draws[0].prize_last3[0], "ดีใจด้วยคุณถูกรางวัลเลขท้าย 3 ตัว / รางวัลละ 4,000 บาท", Color.PaleGreen),
+                (Draws[0].prize_1, "ขอแสดงความยินดีด้วย", Color.PaleGreen) })
+            {
+                phone.Run("type entry_luck_number_p_lotto " + number);
+                Assert.Contains("== popup ShowRewardPopup\nshow_reward_label Label: " + message + "\n", phone.Run("tap ตรวจรางวัล"));
+                Assert.Equal(colour, PopupNavigation.Instance.PopupStack.Last().FindByName<Frame>("show_reward_frame").BackgroundColor);
+                back = null;
+                Assert.DoesNotContain("== popup", phone.Run("tap ปิด"));
+                Assert.Equal("close", back);
+                phone.Run("tap ปิด");
+                phone.Run("tap ตรวจสลากของคุณ");
+            }
         }
     }
 }
