@@ -40,6 +40,10 @@ namespace App2.Tests
             Assert.All(Draws.Take(5), draw => Assert.Contains("Label: " + Date(draw) + "\n", screen));
             Assert.Contains("LetterSpacingLabel: " + Draws[4].prize_1, screen);
             Assert.DoesNotContain(Date(Draws[5]), screen);
+            // A failed fetch ends the batch, and the next scroll loads from the same card again.
+            System.Environment.SetEnvironmentVariable("LOTTO_API_URL", ServerUrl + "down/");
+            Assert.DoesNotContain(Draws[5].prize_1, phone.Run("scroll main_scroll_view"));
+            System.Environment.SetEnvironmentVariable("LOTTO_API_URL", ServerUrl);
             screen = phone.Run("scroll main_scroll_view");
             Assert.All(Draws.Skip(5), draw => Assert.Contains("LetterSpacingLabel: " + draw.prize_1, screen));
             AssertLottoPage(phone.Run("tap " + Draws[6].prize_1), Draws[6]);

@@ -57,6 +57,9 @@ namespace App2.Pages
         {
             try
             {
+                // Once the dates are in, the first batch has started and may still be awaiting;
+                // clearing the flag again would start a second one beside it.
+                if (DATES_DIC != null) return;
                 // Dates passed to the constructor are reused. They are fetched only when the
                 // caller passed null.
                 if (dates == null)
@@ -78,8 +81,8 @@ namespace App2.Pages
             {
                 // DATA_LOADING starts true, so scroll events that arrive before InitAsync finishes
                 // do nothing. The flag also blocks a second batch while one is still awaiting.
-                // Nothing is added once the list holds as many cards as there are dates.
-                if (!DATA_LOADING && ((StackLayout)frame_lotto_history_list.Content).Children.Count < dates.Count)
+                // Nothing is loaded once every date has its card filled.
+                if (!DATA_LOADING && periodLoadedCount < dates.Count)
                 {
                     DATA_LOADING = true;
                     // The number of cards is capped at the number of dates. For example, with 5
@@ -92,8 +95,8 @@ namespace App2.Pages
                         ((StackLayout)frame_lotto_history_list.Content).Children.Add(CreateStackPeriodItem(false));
                     }
                     // Each pass fills the card at index periodLoadedCount, so card order follows
-                    // the order of dates.
-                    for (var i = 0; i < count; i++)
+                    // the order of dates. The batch ends at maxCount, the last date at most.
+                    for (var i = 0; i < count && periodLoadedCount < maxCount; i++)
                     {
                         // The model is built off the UI thread. The await resumes on the UI
                         // context, so setValueToPeriodItem can touch views directly.
@@ -106,6 +109,8 @@ namespace App2.Pages
             }
             catch(Exception e)
             {
+                // A failed fetch ends the batch; the next scroll loads from the same card again.
+                DATA_LOADING = false;
                 Log.Warning("createAndLoadPeriodItem",e.ToString());
             }
         }
