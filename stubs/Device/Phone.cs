@@ -33,11 +33,11 @@ namespace PhoneStandIn
         Type launcher;
         Activity activity;
         Page shown;
-        AlertArguments alert;
+        readonly List<AlertArguments> alerts = new List<AlertArguments>();
 
         static Phone()
         {
-            MessagingCenter.Subscribe<Page, AlertArguments>(typeof(Phone), Page.AlertSignalName, (page, args) => current.alert = args);
+            MessagingCenter.Subscribe<Page, AlertArguments>(typeof(Phone), Page.AlertSignalName, (page, args) => current.alerts.Add(args));
             Forms.UriOpened += uri => current.events.Add("== opened " + uri);
         }
 
@@ -103,7 +103,7 @@ namespace PhoneStandIn
         string Do(Action command)
         {
             looper.Post(command);
-            do looper.RunUntilIdle(() => alert != null);
+            do looper.RunUntilIdle(() => alerts.Count > 0);
             while (ShowCurrentPage());
             return Print();
         }
@@ -239,7 +239,7 @@ namespace PhoneStandIn
                     if (text != null) screen.AppendLine((names.TryGetValue(element, out var name) ? name + " " : "") + element.GetType().Name + ": " + text);
                 }
             }
-            if (alert != null) screen.AppendLine($"== alert {alert.Title}: {alert.Message} [{alert.Cancel}]");
+            foreach (var alert in alerts) screen.AppendLine($"== alert {alert.Title}: {alert.Message} [{alert.Cancel}]");
             var sheet = ShareImplementation.Sheet;
             if (sheet != null) screen.AppendLine($"== share {sheet.Title}: {sheet.Text.Replace("\n", " / ")} {sheet.Url}");
             foreach (var line in events) screen.AppendLine(line);
@@ -261,15 +261,16 @@ namespace PhoneStandIn
         }
 
         /// <summary>
-        /// Taps an alert's button, else the nearest button or tap gesture at or above the element.
+        /// Taps the top alert's button (alerts stack, the newest on top), else the nearest button
+        /// or tap gesture at or above the element.
         /// </summary>
         Action Tap(string what)
         {
-            if (alert != null)
+            var answered = alerts.LastOrDefault();
+            if (answered != null)
             {
-                if (what != alert.Accept && what != alert.Cancel) throw new ArgumentException("An alert is open: tap one of its buttons.");
-                var answered = alert;
-                alert = null;
+                if (what != answered.Accept && what != answered.Cancel) throw new ArgumentException("An alert is open: tap one of its buttons.");
+                alerts.Remove(answered);
                 return () => answered.SetResult(what == answered.Accept);
             }
             for (Element element = Find<Element>(what); element != null; element = element.Parent)

@@ -92,6 +92,8 @@ namespace App2.Tests
             foreach (var code in new[] { "63-07-01-12345", "62-07-01-123456" })
             {
                 Assert.Contains("== alert ผิดพลาด: ไม่สามารถอ่าน QR Code ได้ กรุณาลองใหม่อีกครั้ง [ตกลง]", phone.Run("scan " + code));
+                // The camera still sees the code while the alert is open: no second alert.
+                Assert.Single(phone.Run("scan " + code).Split('\n'), line => line.StartsWith("== alert"));
                 var screen = phone.Run("tap ตกลง");
                 Assert.Contains("== page QRScannerPage", screen);
                 Assert.DoesNotContain("== alert", screen);

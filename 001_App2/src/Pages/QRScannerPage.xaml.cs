@@ -58,6 +58,9 @@ namespace App2.Pages
                 {
                     try
                     {
+                        // Scanning pauses while this code is handled, so a code held before the
+                        // camera does not queue an alert on every read; it resumes after the alert.
+                        zxing_scanner_view.IsScanning = false;
                         // Only 15-character codes are parsed: parts split on '-' give year at 0,
                         // period at 1 and ticket number at 3. Too few parts or non-numeric text
                         // throws and shows the error alert.
@@ -75,11 +78,13 @@ namespace App2.Pages
                         else
                         {
                             await DisplayAlert("ผิดพลาด", "ไม่สามารถอ่าน QR Code ได้ กรุณาลองใหม่อีกครั้ง", "ตกลง");
+                            zxing_scanner_view.IsScanning = true;
                         }
                     }
                     catch (Exception ex)
                     {
                         await DisplayAlert("ผิดพลาด", "ไม่สามารถอ่าน QR Code ได้ กรุณาลองใหม่อีกครั้ง", "ตกลง");
+                        zxing_scanner_view.IsScanning = true;
                         Log.Warning("Error qr scanner", ex.ToString());
                     }
                 });
