@@ -416,15 +416,19 @@ namespace App2
                     ShowResultSet(result, (Color)Application.Current.Resources["colorWarning1"], $"เลขที่คุณตรวจถูก 2 ตัวหลังของเลขรางวัลที่ 1 คิดค่าใช้จ่า {prizeLenghtText[result[1]]}", "status-warning");
                     break;
                 case PRIZE_2:
+                    this.selectLuckNumber = actuleLuckNumber;
                     ShowResultSet(result, Color.Transparent, $"เลขที่คุณตรวจได้รางวัลที่ 2 จะมีค่าวัลเป็นตัวแทนรางวัล<br>เลขท้าย 3 ตัว จำนวนเงิน {prizeLenghtText[result[1]]}", "status-1");
                     break;
                 case PRIZE_3:
+                    this.selectLuckNumber = actuleLuckNumber;
                     ShowResultSet(result, Color.Transparent, $"เลขที่คุณตรวจได้รางวัลที่ 3 จะมีค่าวัลเป็นตัวแทนรางวัล<br>เลขท้าย 3 ตัว จำนวนเงิน {prizeLenghtText[result[1]]}", "status-1");
                     break;
                 case PRIZE_4:
+                    this.selectLuckNumber = actuleLuckNumber;
                     ShowResultSet(result, Color.Transparent, $"เลขที่คุณตรวจได้รางวัลที่ 4 จะมีค่าวัลเป็นตัวแทนรางวัล<br>เลขท้าย 3 ตัว จำนวนเงิน {prizeLenghtText[result[1]]}", "status-1");
                     break;
                 case PRIZE_5:
+                    this.selectLuckNumber = actuleLuckNumber;
                     ShowResultSet(result, Color.Transparent, $"เลขที่คุณตรวจได้รางวัลที่ 5 จะมีค่าวัลเป็นตัวแทนรางวัล<br>เลขท้าย 3 ตัว จำนวนเงิน {prizeLenghtText[result[1]]}", "status-1");
                     break;
                 default:
@@ -459,9 +463,9 @@ namespace App2
             // Returning false makes the timer fire only once. The closure reads selectLuckNumber
             // when it runs, so the value set just before this call is the one shown.
             Device.StartTimer(TimeSpan.FromMilliseconds(1), () => {
-                // At a page width of 279.775 this gives 300, and the width grows in proportion to
-                // the screen.
-                this.image_result_check.WidthRequest = (widthBase * (300/279.775f));
+                // The same width as the first step: 300 at a page width of 279.775, smaller on a
+                // wider screen.
+                this.image_result_check.WidthRequest = 300/ (widthBase / 279.775f);
                 this.label_number_check.Text = "เลขคุณ " + this.selectLuckNumber;
                 this.label_result_noti.Text = textDesc;
                 this.image_result_check.Source = "icon-code/" + imgName;
