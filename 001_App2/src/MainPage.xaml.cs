@@ -379,8 +379,8 @@ namespace App2
         #region Check Lotto By luck_number 
         void Entry_Luck_Number_Check_TextChange(object sender, EventArgs e)
         {
-            // showCheckMenu is true while InitAsyncLottoPage is setting the entry text, so that
-            // text change does not trigger a check before the draw data is loaded.
+            // The entry's Completed calls this, so the number InitAsyncLottoPage puts in the entry
+            // is not checked here; showCheckMenu is true while the page opens the check menu.
             if (this.showCheckMenu == true) return;
             string actuleLuckNumber = (sender as Entry).Text;
             List<int> result = CheckLotto(actuleLuckNumber);
