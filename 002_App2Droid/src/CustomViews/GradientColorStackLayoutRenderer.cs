@@ -33,7 +33,7 @@ namespace App2.Droid.CustomViews
         protected override void OnElementChanged(ElementChangedEventArgs<StackLayout> e)
         {
             base.OnElementChanged(e);
-            if (e.OldElement != null || Element == null)
+            if (Element == null)
             {
                 return;
             }

@@ -18,7 +18,7 @@ namespace App2.Droid.CustomViews
         protected override void OnElementChanged(ElementChangedEventArgs<Label> e)
         {
             base.OnElementChanged(e);
-            if (e.OldElement == null)
+            if (e.NewElement != null)
             {
                 LetterSpacingLabel = (LetterSpacingLabel)Element;
             }

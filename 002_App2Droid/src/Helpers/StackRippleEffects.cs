@@ -19,7 +19,7 @@ namespace App2.Droid.Helpers
         /// </summary>
         protected override void OnAttached()
         {
-            Control.SetBackgroundResource(Resource.Drawable.bg_ontouch); 
+            (Control ?? Container).SetBackgroundResource(Resource.Drawable.bg_ontouch); 
         }
 
         /// <summary>
