@@ -90,11 +90,22 @@ namespace Android.App
     [Flags]
     public enum PendingIntentFlags { UpdateCurrent = 0x08000000 }
 
+    /// <summary>
+    /// The system keeps one PendingIntent per request code and target: asked again, it hands back
+    /// that one, with its first intent's extras unless UpdateCurrent puts the new ones in.
+    /// </summary>
     public class PendingIntent
     {
+        static readonly Dictionary<(int, Type), PendingIntent> made = new Dictionary<(int, Type), PendingIntent>();
+
         public Intent Intent { get; private set; }
 
-        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent { Intent = intent };
+        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags)
+        {
+            if (!made.TryGetValue((requestCode, intent.Component), out var pending)) made[(requestCode, intent.Component)] = pending = new PendingIntent { Intent = intent };
+            else if (flags.HasFlag(PendingIntentFlags.UpdateCurrent)) pending.Intent = intent;
+            return pending;
+        }
     }
 
     public class Notification

@@ -14,6 +14,10 @@ namespace Android.OS
     {
     }
 
+    public class Binder : IBinder
+    {
+    }
+
     public class Handler
     {
     }

@@ -24,7 +24,7 @@ namespace Android.Views
         public int PaddingTop { get; private set; }
         public int PaddingRight { get; private set; }
         public int PaddingBottom { get; private set; }
-        public IBinder WindowToken { get; }
+        public IBinder WindowToken { get; internal set; }
         public bool HasFocus { get; private set; }
 
         public void SetBackground(Drawable background) => Background = background;
@@ -66,7 +66,7 @@ namespace Android.Views
     {
         public Window(Context context)
         {
-            DecorView = new ViewGroup(context);
+            DecorView = new ViewGroup(context) { WindowToken = new Binder() };
         }
 
         public View DecorView { get; }
@@ -78,13 +78,21 @@ namespace Android.Views.InputMethods
     public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1 }
 
     /// <summary>
-    /// The phone's keyboard service; the phone stand-in has no keyboard on screen to hide.
+    /// The phone's keyboard service: the phone stand-in shows the keyboard when an entry takes
+    /// focus, and it stays until it is hidden from a window that has one.
     /// </summary>
     public class InputMethodManager
     {
         public static InputMethodManager Instance { get; } = new InputMethodManager();
 
-        public bool HideSoftInputFromWindow(IBinder windowToken, HideSoftInputFlags flags) => false;
+        public bool KeyboardShown { get; set; }
+
+        public bool HideSoftInputFromWindow(IBinder windowToken, HideSoftInputFlags flags)
+        {
+            if (windowToken == null || !KeyboardShown) return false;
+            KeyboardShown = false;
+            return true;
+        }
     }
 }
 

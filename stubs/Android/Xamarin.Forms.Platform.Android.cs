@@ -35,8 +35,14 @@ namespace Xamarin.Forms
         /// </summary>
         public static event Action<Uri> UriOpened;
 
+        /// <summary>
+        /// The activity that started Xamarin.Forms.
+        /// </summary>
+        public static Context Context { get; private set; }
+
         public static void Init(Context activity, Bundle bundle)
         {
+            Context = activity;
             Device.PlatformServices = new PlatformServices(Looper.MainLooper);
             Device.Info = new PhoneDeviceInfo();
             Device.SetIdiom(TargetIdiom.Phone);

@@ -1,7 +1,8 @@
 // Stand-in for the Android phone: it launches the app's launcher activity, runs its main thread,
 // takes the phone's commands (Run) and prints the screen after each, once the app is idle. It
 // plays the platform's part for Xamarin.Forms: Appearing/Disappearing, IsPlatformEnabled, the
-// registered renderers, focus, scrolling, alerts, popups, the share sheet and notifications.
+// registered renderers, focus and the keyboard, scrolling, alerts, popups, the share sheet and
+// notifications.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,6 +13,7 @@ using System.Text.RegularExpressions;
 using Android.App;
 using Android.Content;
 using Android.OS;
+using Android.Views.InputMethods;
 using Microsoft.AppCenter.Push;
 using Plugin.Share;
 using Rg.Plugins.Popup.Services;
@@ -47,6 +49,7 @@ namespace PhoneStandIn
             ShareImplementation.Sheet = null;
             while (PopupNavigation.Instance.PopupStack.Count > 0) PopupNavigation.Instance.PopAsync();
             NotificationManager.Instance.Shown.Clear();
+            InputMethodManager.Instance.KeyboardShown = false;
             looper.Crashed += e =>
             {
                 Console.Error.WriteLine("E/AndroidRuntime: " + e);
@@ -171,6 +174,13 @@ namespace PhoneStandIn
                 element.FocusChangeRequested += (sender, e) =>
                 {
                     ((IElementController)sender).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, e.Focus);
+                    // An entry that takes focus brings up the keyboard; the decor view stands for
+                    // the focused view of the activity's window.
+                    if (e.Focus && sender is Entry)
+                    {
+                        activity.CurrentFocus = activity.Window.DecorView;
+                        InputMethodManager.Instance.KeyboardShown = true;
+                    }
                     e.Result = true;
                 };
                 if (element is ScrollView scroll)
@@ -242,6 +252,7 @@ namespace PhoneStandIn
             foreach (var alert in alerts) screen.AppendLine($"== alert {alert.Title}: {alert.Message} [{alert.Cancel}]");
             var sheet = ShareImplementation.Sheet;
             if (sheet != null) screen.AppendLine($"== share {sheet.Title}: {sheet.Text.Replace("\n", " / ")} {sheet.Url}");
+            if (InputMethodManager.Instance.KeyboardShown) screen.AppendLine("== keyboard");
             foreach (var line in events) screen.AppendLine(line);
             events.Clear();
             return screen.ToString();

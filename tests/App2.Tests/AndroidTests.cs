@@ -8,6 +8,7 @@ using App2.CustomViews;
 using App2.Droid;
 using App2.Droid.CustomViews;
 using App2.Droid.Helpers;
+using App2.Droid.Services;
 using App2.Helpers;
 using App2.Services;
 using Xamarin.Forms;
@@ -68,7 +69,10 @@ namespace App2.Tests
             Launch();
             phone.Run("tap ผลรางวัลทั้งหมด");
             Assert.IsType<KeyboardHelpers>(DependencyService.Get<IKeyboardHelper>());
-            Assert.DoesNotContain("== crash", phone.Run("tap ยกเลิก"));
+            Assert.Contains("== keyboard", phone.Run("type entry_luck_number_p_lotto 1"));
+            var screen = phone.Run("tap ยกเลิก");
+            Assert.DoesNotContain("== keyboard", screen);
+            Assert.DoesNotContain("== crash", screen);
         }
 
         [Fact]
@@ -85,6 +89,8 @@ namespace App2.Tests
         public void APushMessageShowsANotificationThatOpensTheNews()
         {
             Launch();
+            // The second message's url is the one its notification opens.
+            phone.Run($"push ข่าว {{\"msg\":\"ก่อน\",\"img\":\"{ServerUrl}images/news.png\",\"url\":\"https://lottery-news.example/news/8\"}}");
             phone.Run($"push ข่าวใหม่ {{\"msg\":\"ผลออกแล้ว\",\"img\":\"{ServerUrl}images/news.png\",\"url\":\"https://lottery-news.example/news/9\"}}");
             Assert.Contains("== notification 100: ข่าวใหม่ | ผลออกแล้ว | channel channel_news | icon 2130903042 | large icon 16x16", phone.Run("notifications"));
             var screen = phone.Run("open 100");
@@ -103,6 +109,8 @@ namespace App2.Tests
             phone.Run($"startservice title=ข่าว desc=รายละเอียด {image}");
             phone.Run($"startservice title=ข่าว desc=รายละเอียด image={ServerUrl}images/none.png url=https://lottery-news.example/news/7");
             Assert.Contains("== no notifications", phone.Run("notifications"));
+            // The system restarts the sticky service with no intent.
+            Assert.Equal(StartCommandResult.Sticky, new MyBackgroundService().OnStartCommand(null, StartCommandFlags.Retry, 1));
         }
     }
 }

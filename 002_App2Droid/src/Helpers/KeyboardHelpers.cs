@@ -10,7 +10,7 @@ namespace App2.Droid.Helpers
     {
         public void HideKeyboard()
         {
-            var context = Android.App.Application.Context;
+            var context = Xamarin.Forms.Forms.Context;
             var inputMethodManager = context.GetSystemService(Android.Content.Context.InputMethodService) as InputMethodManager;
             if (inputMethodManager != null && context is Android.App.Activity)
             {

@@ -35,7 +35,8 @@ namespace App2.Droid.Services
 
         public override StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId)
         {
-            CheckPushNotification(intent);
+            // A sticky service that the system restarts gets no intent.
+            if (intent != null) CheckPushNotification(intent);
             Log.Debug("service", "Service is started");
             return base.OnStartCommand(intent, flags, startId);
         }
@@ -95,7 +96,7 @@ namespace App2.Droid.Services
                     intent.PutExtra("url", url + "?token=" + Firebase.Iid.FirebaseInstanceId.Instance.Token);
                     intent.SetFlags(ActivityFlags.SingleTop | ActivityFlags.ClearTop);
                     var builder = new NotificationCompat.Builder(this);
-                    var notification = builder.SetContentIntent(PendingIntent.GetActivity(this, 0, intent, 0))
+                    var notification = builder.SetContentIntent(PendingIntent.GetActivity(this, 0, intent, PendingIntentFlags.UpdateCurrent))
                         .SetSmallIcon(2130903042)
                         .SetAutoCancel(true)
                         .SetContentTitle(title)
