@@ -79,7 +79,7 @@ namespace Android.Views.InputMethods
 
     /// <summary>
     /// The phone's keyboard service: the phone stand-in shows the keyboard when an entry takes
-    /// focus, and it stays until it is hidden from a window that has one.
+    /// focus, and it stays until HideSoftInputFromWindow is given a window's token.
     /// </summary>
     public class InputMethodManager
     {
