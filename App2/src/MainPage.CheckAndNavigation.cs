@@ -191,34 +191,34 @@ namespace App2
                 // before prize_1 is ever read. For example, "12345" and "12a456" both give -1.
                 if (lotto.Length != 6 || !int.TryParse(lotto, out num))
                 {
-                    result.Add(-1);
+                    result.Add(PRIZE_ERROR);
                     return result;
                 }
                 // When prize_1 is not numeric, the draw is treated as not yet complete and -2 is
                 // returned. This keeps a partial result set from being reported as a loss.
                 if (!int.TryParse(lottoModel.prize_1, out num))
                 {
-                    result.Add(-2);
+                    result.Add(PRIZE_NOT_READY);
                     return result;
                 }
                 // The checks do not stop at the first match, so one number can earn several codes.
                 // For example, a first-prize number whose last two digits equal prize_last2 yields
                 // [0, 4], and each code gets its own pair of labels.
-                if (lottoModel.prize_1.Equals(lotto)) result.Add(0);
-                if (Array.IndexOf(lottoModel.prize1_close, lotto) != -1) result.Add(1);
+                if (lottoModel.prize_1.Equals(lotto)) result.Add(PRIZE_1);
+                if (Array.IndexOf(lottoModel.prize1_close, lotto) != -1) result.Add(PRIZE1_CLOSE);
                 // Exactly two front-three and two back-three numbers are expected. A shorter array
                 // throws, and the catch turns that into -1.
-                if (lotto.StartsWith(lottoModel.prize_first3[0]) || lotto.StartsWith(lottoModel.prize_first3[1])) result.Add(2);
-                if (lotto.EndsWith(lottoModel.prize_last3[0]) || lotto.EndsWith(lottoModel.prize_last3[1])) result.Add(3);
-                if (lotto.EndsWith(lottoModel.prize_last2)) result.Add(4);
-                if (Array.IndexOf(lottoModel.prize_2, lotto) != -1) result.Add(5);
-                if (Array.IndexOf(lottoModel.prize_3, lotto) != -1) result.Add(6);
-                if (Array.IndexOf(lottoModel.prize_4, lotto) != -1) result.Add(7);
-                if (Array.IndexOf(lottoModel.prize_5, lotto) != -1) result.Add(8);
+                if (lotto.StartsWith(lottoModel.prize_first3[0]) || lotto.StartsWith(lottoModel.prize_first3[1])) result.Add(PRIZE_FIRST3);
+                if (lotto.EndsWith(lottoModel.prize_last3[0]) || lotto.EndsWith(lottoModel.prize_last3[1])) result.Add(LOTTO_LAST3);
+                if (lotto.EndsWith(lottoModel.prize_last2)) result.Add(PRIZE_LAST2);
+                if (Array.IndexOf(lottoModel.prize_2, lotto) != -1) result.Add(PRIZE_2);
+                if (Array.IndexOf(lottoModel.prize_3, lotto) != -1) result.Add(PRIZE_3);
+                if (Array.IndexOf(lottoModel.prize_4, lotto) != -1) result.Add(PRIZE_4);
+                if (Array.IndexOf(lottoModel.prize_5, lotto) != -1) result.Add(PRIZE_5);
 
                 return result;
             }
-            catch { return new List<int>() { -1 }; }
+            catch { return new List<int>() { PRIZE_ERROR }; }
         }
 
         void ShowCheckLottoResult(List<int> dataset, string luckNumber)
@@ -250,47 +250,47 @@ namespace App2
                 string noti = "", luckDesc = "";
                 switch (result)
                 {
-                    case 0:
+                    case PRIZE_1:
                         noti = "คุณถูกรางวัลที่ 1";
                         luckDesc = "ได้เงินรางวัล 6,000,000 บาท";
                         break;
-                    case 1:
+                    case PRIZE1_CLOSE:
                         noti = "คุณถูกรางวัลใกล้เคียง";
                         luckDesc = "ได้เงินรางวัล 100,000 บาท";
                         break;
-                    case 2:
+                    case PRIZE_FIRST3:
                         noti = "คุณถูกรางวัลเลขหน้า 3 ตัว";
                         luckDesc = "ได้เงินรางวัล 4,000 บาท";
                         break;
-                    case 3:
+                    case LOTTO_LAST3:
                         noti = "คุณถูกรางวัลเลขท้าย 3 ตัว";
                         luckDesc = "ได้เงินรางวัล 4,000 บาท";
                         notiLottoCheck += "ดีใจด้วยคุณถูกรางวัลเลขท้าย 3 ตัว\nรางวัลละ 4,000 บาท";
                         break;
-                    case 4:
+                    case PRIZE_LAST2:
                         noti = "คุณถูกรางวัลเลขท้าย 2 ตัว";
                         luckDesc = "ได้เงินรางวัลละ 2,000 บาท";
                         notiLottoCheck += "ดีใจด้วยคุณถูกรางวัลเลขท้าย 2 ตัว\nรางวัลละ 2,000 บาท";
                         break;
-                    case 5:
+                    case PRIZE_2:
                         noti = "คุณถูกรางวัลที่ 2";
                         luckDesc = "ได้เงินรางวัลละ 200,000 บาท";
                         notiLottoCheck += "ดีใจด้วยคุณถูกรางวัลที่ 2\nรางวัลละ 200,000 บาท";
                         break;
-                    case 6:
+                    case PRIZE_3:
                         noti = "คุณถูกรางวัลที่ 3";
                         luckDesc = "ได้เงินรางวัลละ 80,000 บาท";
                         notiLottoCheck += "ดีใจด้วยคุณถูกรางวัลที่ 3\nรางวัลละ 80,000 บาท";
                         break;
-                    case 7:
+                    case PRIZE_4:
                         noti = "คุณถูกรางวัลที่ 4";
                         luckDesc = "ได้เงินรางวัลละ 40,000 บาท";
                         break;
-                    case 8:
+                    case PRIZE_5:
                         noti = "คุณถูกรางวัลที่ 5";
                         luckDesc = "ได้เงินรางวัลละ 20,000 บาท";
                         break;
-                    case -2:
+                    case PRIZE_NOT_READY:
                         image_result_check.Source = "ic_notfound";
                         label_result_noti.TextColor = Color.FromHex("#f42448");
                         label_result_noti.Text = "รางวัลยังออกไม่ครบ\nไม่สามารถสรุปผลตรวจได้";
