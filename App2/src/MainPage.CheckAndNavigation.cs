@@ -103,7 +103,7 @@ namespace App2
             // Unfocusing raises Input_Lucky_Number_Unfocused, which closes the check menu and
             // hides the keyboard.
             entry_luck_number_p_lotto.Unfocus();
-            string luckNumber = entry_luck_number_p_lotto.Text.ToString();
+            string luckNumber = entry_luck_number_p_lotto.Text;
             // The number is captured before the entry is cleared, so the result still shows what
             // was typed.
             entry_luck_number_p_lotto.Text = "";

@@ -32,7 +32,7 @@ namespace App2.Droid.CustomViews
                     gradient.SetCornerRadius(DpToPixels(this.Context, Convert.ToSingle(element.CornerRadius)));
                     Control.SetBackground(gradient);
                 }
-                Control.SetPadding((int)DpToPixels(this.Context, Convert.ToSingle(8)), Control.PaddingTop, (int)DpToPixels(this.Context, Convert.ToSingle(8)), Control.PaddingBottom);
+                Control.SetPadding((int)DpToPixels(this.Context, 8), Control.PaddingTop, (int)DpToPixels(this.Context, 8), Control.PaddingBottom);
             }
         }
 

@@ -12,8 +12,6 @@ namespace App2.Droid.Services
     {
         public async Task<string> ScanAsync()
         {
-            var optionsDefault = new MobileBarcodeScanningOptions();
-
             var optionCustom = new MobileBarcodeScanningOptions();
 
             var scanner = new MobileBarcodeScanner();

@@ -63,8 +63,8 @@ namespace App2.Pages
                 // Dates passed to the constructor are reused. They are fetched only when the
                 // caller passed null.
                 if (dates == null)
-                    dates = await Task<List<string>>.Run(() => LottoManager.LoadLottoDateList());
-                DATES_DIC = await Task<Dictionary<string, string>>.Run(() => LottoManager.LoadDateList(dates));
+                    dates = await Task.Run(() => LottoManager.LoadLottoDateList());
+                DATES_DIC = await Task.Run(() => LottoManager.LoadDateList(dates));
                 // Cleared before the first batch, because createAndLoadPeriodItem does nothing
                 // while this flag is set.
                 DATA_LOADING = false;
@@ -100,7 +100,7 @@ namespace App2.Pages
                     {
                         // The model is built off the UI thread. The await resumes on the UI
                         // context, so setValueToPeriodItem can touch views directly.
-                        var lottoModel = await Task<LottoModel>.Run(() => LottoManager.createLottoModel(dates[periodLoadedCount]));
+                        var lottoModel = await Task.Run(() => LottoManager.createLottoModel(dates[periodLoadedCount]));
                         setValueToPeriodItem(periodLoadedCount, lottoModel);
                         periodLoadedCount++;
                     }
@@ -124,8 +124,7 @@ namespace App2.Pages
             var lottoModel = new LottoModel();
             // Runs of spaces give each placeholder label a fixed width. The skeleton background
             // colour then shows as a block of that size until real text replaces it.
-            lottoModel.prize_1 = "" +
-            "            ";
+            lottoModel.prize_1 = "            ";
             lottoModel.prize_first3 = new string[2] { "      ", "      " };
             lottoModel.prize_last3 = new string[2] { "      ", "      " };
             lottoModel.prize_last2 = "    ";
@@ -196,17 +195,17 @@ namespace App2.Pages
         {
             try
             {
-                StackLayout stackPeriodList = (StackLayout)frame_lotto_history_list.Content as StackLayout;
+                StackLayout stackPeriodList = (StackLayout)frame_lotto_history_list.Content;
                 // A position with no card is ignored rather than treated as an error.
                 if (stackPeriodList.Children.Count - 1 < position) return;
                 // These casts and indexes depend on the tree built in CreateStackPeriodItem:
                 // container, then Frame, then content. In content, child 0 is the date tag row, 1
                 // is the first prize, 2 is the header grid and 3 is the value grid. Reordering the
                 // children there breaks this lookup.
-                GradientColorStackLayout content = (GradientColorStackLayout)((Frame)((StackLayout)stackPeriodList.Children[position]).Children[0]).Content as GradientColorStackLayout;
+                GradientColorStackLayout content = (GradientColorStackLayout)((Frame)((StackLayout)stackPeriodList.Children[position]).Children[0]).Content;
                 Log.Warning("setValueToPeriodItem", content.ToString());
-                Label labelPeriodDate = (Label)((Frame)((StackLayout)content.Children[0]).Children[0]).Content as Label;
-                LetterSpacingLabel labelPrize1 = (LetterSpacingLabel)content.Children[1] as LetterSpacingLabel;
+                Label labelPeriodDate = (Label)((Frame)((StackLayout)content.Children[0]).Children[0]).Content;
+                LetterSpacingLabel labelPrize1 = (LetterSpacingLabel)content.Children[1];
                 var gridPrize = (Grid)((StackLayout)content.Children[3]).Children[0];
                 
                 // Clearing the background removes the skeleton block as the real value appears.
