@@ -39,9 +39,9 @@ namespace App2.Droid.CustomViews
             }
             try
             {
-                var customFrame = e.NewElement as GradientColorStackLayout;
-                StartColor = customFrame.StartColor;
-                EndColor = customFrame.EndColor;
+                var gradientLayout = e.NewElement as GradientColorStackLayout;
+                StartColor = gradientLayout.StartColor;
+                EndColor = gradientLayout.EndColor;
             }
             catch (Exception ex)
             {

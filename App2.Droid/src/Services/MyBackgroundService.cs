@@ -62,7 +62,8 @@ namespace App2.Droid.Services
 
             if (title != string.Empty && desc != string.Empty && image != string.Empty && url != string.Empty)
             {
-                CreateNotificationAsync(title, desc, image, url);           }
+                CreateNotification(title, desc, image, url);
+            }
         }
 
         //for push notification update
@@ -83,10 +84,10 @@ namespace App2.Droid.Services
                 Log.Error("Push_PushNotificationReceived", ex.ToString());
             }
 
-            CreateNotificationAsync(ev.Title, msg, img, url);
+            CreateNotification(ev.Title, msg, img, url);
         }
 
-        private void CreateNotificationAsync(string title, string desc, string image, string url)
+        private void CreateNotification(string title, string desc, string image, string url)
         {
             try {
                 Bitmap imagebitmap = GetImageBitmapFromUrl(image);
@@ -110,7 +111,7 @@ namespace App2.Droid.Services
                 }
             } catch(Exception ex)
             {
-                Log.Error("CreateNotificationAsync", ex.ToString());
+                Log.Error("CreateNotification", ex.ToString());
             }         
         }
 
